@@ -8,7 +8,7 @@ public class AreaTeleport: Action{
 	Teleport teleportScript;
 
     [SerializeField]
-    private CameraRig_Controllable  camRig;
+    private NewCameraBird  camRig;
 
 	// Use this for initialization
 	void Start () {

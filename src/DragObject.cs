@@ -18,7 +18,7 @@ public class DragObject : MonoBehaviour
     PlayerInv playerInv;
 
     [SerializeField]
-    Player_Basic playerScript;
+    Player_Movement playerScript;
 
     [SerializeField]
     AudioSource audio;
@@ -48,7 +48,7 @@ public class DragObject : MonoBehaviour
                 audio.Play();
                 audio.loop = true;
             }
-            Vector3 movementInput = playerScript.GetMoveInput();
+            Vector3 movementInput = playerScript.walkMovementResult;
             audio.volume = movementInput.magnitude * volumeMult;
             // The body only moves while it is within minDis of the player.
             if (Vector3.Distance(rbb.transform.position, transform.position) < minDis)
