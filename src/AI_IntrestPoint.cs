@@ -66,6 +66,10 @@ public class AI_IntrestPoint : Action
                 h.GetComponent<Sentry_Agent>().PointOfIntrest(this);
                 AIInRange.Add(h.GetComponent<Sentry_Agent>());
             }
+            if (h.GetComponent<PatrollerAI>())
+            {
+                h.GetComponent<PatrollerAI>().HearNoise(transform.position);
+            }
         }
     }
 

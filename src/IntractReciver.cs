@@ -59,7 +59,7 @@ public class IntractReciver : Intractable
 
     public override bool IntractValid()
     {
-       // Validity comes entirely from the target Action.
-       return targetObject.IntractValid();
+       // Validity comes from the target Action; without one, the event alone is always valid.
+       return targetObject == null || targetObject.IntractValid();
     }
 }

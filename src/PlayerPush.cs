@@ -27,7 +27,7 @@ public class PlayerPush : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        Push(GetComponent<Player_Movement>().walkMovementResult);
     }
     public void Push2(Vector3 movementInput)
     {

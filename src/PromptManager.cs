@@ -39,16 +39,16 @@ public class PromptManager : MonoBehaviour {
 
 	public void NewPrompt(string NewText, float PromptTime, string EventAfter) {
         eventAfter = EventAfter;
-        // Stopping by name only halts coroutines started by name; these use StartCoroutine with an
-        // IEnumerator, so an earlier prompt keeps running.
-        StopCoroutine("TimedPrompt");
+        // The running prompt is the only coroutine here; stopping it keeps it from fading or
+        // firing the new prompt's follow-up early.
+        StopAllCoroutines();
         StartCoroutine(TimedPrompt(NewText, PromptTime));
     }
 
     public void NewPrompt(string NewText, float PromptTime) {
         // Clears the event so a plain prompt fires none of the earlier one's follow-up.
         eventAfter = string.Empty;
-        StopCoroutine("TimedPrompt");
+        StopAllCoroutines();
         StartCoroutine(TimedPrompt(NewText, PromptTime));
     }
 

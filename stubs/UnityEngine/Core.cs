@@ -138,6 +138,8 @@ namespace UnityEngine
 
         public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
 
+        public void StopAllCoroutines() => Stop(c => true);
+
         Coroutine Run(IEnumerator routine, string methodName)
         {
             var c = new Coroutine { owner = this, routine = routine, methodName = methodName };

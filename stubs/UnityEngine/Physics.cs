@@ -85,13 +85,16 @@ namespace UnityEngine
             return p => Physics.ClampToSphere(p, middle + Vector3.up * Mathf.Clamp(p.y - middle.y, -half + raiseBottom, half), radius);
         }
 
-        bool Blocked(Vector3 middle) => Physics.Solids(gameObject).Any(c => Physics.Touch(Capsule(middle, stepOffset), middle, c));
+        // Only colliders it does not touch already block it, so it can walk out of one it stands in.
+        bool Blocked(Vector3 middle, List<Collider> inside) =>
+            Physics.Solids(gameObject).Except(inside).Any(c => Physics.Touch(Capsule(middle, stepOffset), middle, c));
 
         public void Move(Vector3 motion)
         {
             Vector3 middle = Middle;
+            List<Collider> inside = Physics.Solids(gameObject).Where(c => Physics.Touch(Capsule(middle, stepOffset), middle, c)).ToList();
             foreach (Vector3 step in new[] { new Vector3(motion.x, 0, 0), new Vector3(0, 0, motion.z) })
-                if (step != Vector3.zero && !Blocked(middle + step)) middle += step;
+                if (step != Vector3.zero && !Blocked(middle + step, inside)) middle += step;
             isGrounded = false;
             if (motion.y < 0)
             {
@@ -103,7 +106,7 @@ namespace UnityEngine
                 }
                 else middle.y += motion.y;
             }
-            else if (!Blocked(middle + new Vector3(0, motion.y, 0))) middle.y += motion.y;
+            else if (!Blocked(middle + new Vector3(0, motion.y, 0), inside)) middle.y += motion.y;
             transform.position += middle - Middle;
         }
     }
