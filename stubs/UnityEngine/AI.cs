@@ -41,15 +41,16 @@ namespace UnityEngine.AI
         {
             Vector3 way = Flat(destination - transform.position);
             float left = way.magnitude;
-            if (left <= stoppingDistance || left < 1e-4f || speed <= 0)
+            if (left <= stoppingDistance || speed <= 0)
             {
                 velocity = Vector3.zero;
                 return;
             }
             float step = Math.Min(speed * Time.deltaTime, left);
             velocity = way.normalized * (step / Time.deltaTime);
-            transform.position += way.normalized * step;
-            transform.rotation = Quaternion.LookRotation(way);
+            // The last step lands on the destination exactly, leaving no distance.
+            transform.position = step < left ? transform.position + way.normalized * step : new Vector3(destination.x, transform.position.y, destination.z);
+            if (left > 1e-4f) transform.rotation = Quaternion.LookRotation(way);
         }
     }
 }

@@ -73,8 +73,9 @@ namespace UnityEngine
     /// <summary>An upright capsule moved by Move, blocked by solid colliders and standing on the first one below.</summary>
     public class CharacterController : Collider
     {
-        internal float radius = 0.5f, height = 2f, stepOffset = 0.3f;
-        internal Vector3 center;
+        public float radius = 0.5f, height = 2f;
+        public Vector3 center;
+        float stepOffset = 0.3f;
         public bool isGrounded { get; private set; }
         internal override Vector3 Middle => worldCenter(center);
         internal override Vector3 Closest(Vector3 p) => Capsule(Middle, 0)(p);
@@ -221,7 +222,8 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) =>
             Raycast(origin, direction, out _, maxDistance);
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = -1) =>
+        // By default rays pass the Ignore Raycast layer (2), as Unity's default layers.
+        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask = ~(1 << 2)) =>
             Cast(origin, direction, maxDistance, layerMask, null, true, out hitInfo);
 
         /// <summary>Nearest hit along the ray, found by stepping the distance to each shape; none from inside.</summary>

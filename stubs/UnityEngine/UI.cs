@@ -59,9 +59,15 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; internal set; }
         public GameObject currentSelectedGameObject { get; private set; }
+        public GameObject firstSelectedGameObject;
         bool moved;
 
         void OnEnable() => current = this;
+
+        void Start()
+        {
+            if (firstSelectedGameObject != null) SetSelectedGameObject(firstSelectedGameObject);
+        }
 
         public void SetSelectedGameObject(GameObject selected)
         {
