@@ -61,12 +61,15 @@ public static class Level
     public static T Relay<T>(GameObject o) where T : Action, new()
     {
         T action = o.AddComponent<T>();
-        o.AddComponent<IntractReciver>().Set("targetObject", action);
+        o.AddComponent<IntractReciver>().Set("targetObject", action).Set("SelectionVisual", o.transform);
         return action;
     }
 
-    public static IntractReciver Switch(string name, Vector3 position, string eventKey) =>
-        Block(name, position, new Vector3(0.5f, 0.5f, 0.5f)).AddComponent<IntractReciver>().Set("EventKey", eventKey);
+    public static IntractReciver Switch(string name, Vector3 position, string eventKey)
+    {
+        GameObject o = Block(name, position, new Vector3(0.5f, 0.5f, 0.5f));
+        return o.AddComponent<IntractReciver>().Set("EventKey", eventKey).Set("SelectionVisual", o.transform);
+    }
 
     public static PromptTrigger Prompt(string name, string text, string eventKey = "", string eventAfter = "", float time = 2) =>
         Obj(name, Vector3.zero).AddComponent<PromptTrigger>().Set("promptManager", prompts)
@@ -127,7 +130,7 @@ public static class Level
         PlayerInv carry = p.AddComponent<PlayerInv>().Set("hands", hands).Set("inputs", new[] { "DropBoth" }).Set("inv", new Pickupable[2])
             .Set("howToDrop", Prompt("Drop Hint", "DropBoth drops what you carry"));
         p.AddComponent<DragObject>().Set("playerInv", carry).Set("playerScript", move).Set("audio", Sound(body)).Set("moveMult", 2f);
-        p.AddComponent<PlayerPush>().Set("InputButton", "Grab").Set("joint", p.AddComponent<SpringJoint>());
+        p.AddComponent<PlayerPush>().Set("InputButton", "Grab").Set("pushForce", 12f).Set("joint", p.AddComponent<SpringJoint>());
         GameObject select = Obj("Select Human", at, p.transform);
         select.layer = IgnoreRaycast;
         Trigger(select, 4);
@@ -163,7 +166,6 @@ public static class Level
         BasicDoor action = Relay<BasicDoor>(door).Set("anim", door.AddComponent<Animator>()).Set("locked", true)
             .Set("doorCol", door.GetComponent<Collider>()).Set("ActionTriggerOpen", chained).Set("doorAudio", Sound(door)).Set("doorLock", Sound(door))
             .Set("doorLocked", new AudioClip { name = "Locked" }).Set("doorUnlocked", new AudioClip { name = "Unlocked" });
-        door.GetComponent<IntractReciver>().Set("SelectionVisual", door.transform);
         return action;
     }
 
