@@ -77,6 +77,19 @@ public static class Level
 
     static PromptManager prompts;
 
+    /// <summary>A one-shot prompt shown when the player walks in; with an event, only once that event opens it.</summary>
+    public static PromptTrigger Zone(string name, string text, Vector3 at, Vector3 size, string enableEvent = "")
+    {
+        GameObject o = Obj(name, at);
+        o.layer = IgnoreRaycast;
+        BoxCollider c = o.AddComponent<BoxCollider>();
+        c.size = size;
+        c.isTrigger = true;
+        c.enabled = enableEvent == "";
+        return o.AddComponent<PromptTrigger>().Set("promptManager", prompts).Set("promptText", text).Set("oneShot", true)
+            .Set("trigColEvent", enableEvent).Set("trigCol", c.enabled ? null : c);
+    }
+
     /// <summary>The floor, the prompt, power and panic UI, the player and the camera rig; returns the player.</summary>
     public static GameObject Core(Vector3 start)
     {
@@ -362,15 +375,8 @@ public static class Level
         Prompt("News End", "Back to the hunt.", "FreeCamera", "Player_PlayMode", 0.5f);
         Prompt("Game Over", "Too much panic: the house wakes up. Game over.", "GameFailed_End");
         PromptTrigger doorOpened = Prompt("Door Opened", "The front door creaks open.").Set("oneShot", true);
-        GameObject doorway = Obj("Doorway", new Vector3(0, 1, 8));
-        doorway.layer = IgnoreRaycast;
-        doorway.AddComponent<BoxCollider>().Set("size", new Vector3(4, 2, 1)).isTrigger = true;
-        doorway.AddComponent<PromptTrigger>().Set("promptManager", prompts).Set("promptText", "It is bright ahead: stay in the shadows.").Set("oneShot", true);
-        GameObject hall = Obj("Hall", new Vector3(0, 1, -6));
-        hall.layer = IgnoreRaycast;
-        BoxCollider hallCol = hall.AddComponent<BoxCollider>().Set("size", new Vector3(4, 2, 1));
-        hallCol.isTrigger = true;
-        hall.AddComponent<PromptTrigger>().Set("promptManager", prompts).Set("promptText", "The back hall is open now.").Set("trigColEvent", "UnlockBackDoor").Set("trigCol", hallCol);
+        Zone("Doorway", "It is bright ahead: stay in the shadows.", new Vector3(0, 1, 8), new Vector3(4, 2, 1));
+        Zone("Hall", "The back hall is open now.", new Vector3(0, 1, -6), new Vector3(4, 2, 1), "UnlockBackDoor");
 
         // Ahead: the key, the locked front door, the lit room with the neighbours, the guard.
         Key(new Vector3(0, 0.15f, 1.2f));
