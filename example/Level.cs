@@ -139,7 +139,7 @@ public static class Level
         p.AddComponent<PlayerVisable>().Set("lightMask", LightMask).Set("shadowVisual", Effect("Shadow", at, p.transform)).Set("rend", skin);
         p.AddComponent<Dopple>().Set("powerDrain", -5f).Set("doppleBody", doppleBody).Set("doppleMesh", doppleSkin)
             .Set("normalBody", body).Set("effectCurrent", Effect("Dopple Effect", at));
-        p.AddComponent<Teleport>().Set("playerAvatar", p.transform);
+        p.AddComponent<Teleport>().Set("playerAvatar", p.transform).Set("powerDrain", -45f);
         PlayerInv carry = p.AddComponent<PlayerInv>().Set("hands", hands).Set("inputs", new[] { "DropBoth" }).Set("inv", new Pickupable[2])
             .Set("howToDrop", Prompt("Drop Hint", "DropBoth drops what you carry"));
         p.AddComponent<DragObject>().Set("playerInv", carry).Set("playerScript", move).Set("audio", Sound(body)).Set("moveMult", 2f);
@@ -233,12 +233,11 @@ public static class Level
     }
 
     /// <summary>A noise point: humans and guards within range on the AI layer come to look.</summary>
-    public static AI_IntrestPoint Noise(string name, Vector3 at, float range, bool continuous = false, Transform parent = null)
-    {
-        GameObject o = Obj(name, at, parent);
-        return o.AddComponent<AI_IntrestPoint>().Set("positionPoint", o.transform).Set("lookPoint", o.transform)
+    public static AI_IntrestPoint Noise(string name, Vector3 at, float range, bool continuous = false) => Noise(Obj(name, at), range, continuous);
+
+    public static AI_IntrestPoint Noise(GameObject o, float range, bool continuous = false) =>
+        o.AddComponent<AI_IntrestPoint>().Set("positionPoint", o.transform).Set("lookPoint", o.transform)
             .Set("range", range).Set("AIMask", AIMask).Set("contuinouse", continuous).Set("stopDis", 3f);
-    }
 
     public static JukeBox JukeBox(Vector3 at, Action noise)
     {
@@ -293,8 +292,8 @@ public static class Level
         return Relay<AreaTeleport>(o).Set("teleportTarget", Obj("Rooftop", target).transform);
     }
 
-    /// <summary>A bystander facing -Z, walking between idle spots a step either side of its start.</summary>
-    public static Sentry_Agent Human(string name, Vector3 at, Transform panicTarget)
+    /// <summary>A bystander facing -Z, walking between idle spots a step either side of its start (none: it stands).</summary>
+    public static Sentry_Agent Human(string name, Vector3 at, Transform panicTarget, float step = 1)
     {
         GameObject h = Obj(name, at);
         h.layer = AILayer;
@@ -305,7 +304,7 @@ public static class Level
         Animator anim = h.AddComponent<Animator>();
         Sound(h);
         h.AddComponent<Sentry_Animations>().Set("anim", anim).Set("idleState", "Idle");
-        Transform[] spots = { Obj(name + " Spot A", at - Vector3.right).transform, Obj(name + " Spot B", at + Vector3.right).transform };
+        Transform[] spots = { Obj(name + " Spot A", at - Vector3.right * step).transform, Obj(name + " Spot B", at + Vector3.right * step).transform };
         foreach (Transform s in spots) s.rotation = h.transform.rotation;
         Sentry_IdlePoint idle = Obj(name + " Idle Point", at).AddComponent<Sentry_IdlePoint>().Set("idleTargets", spots).Set("idleWait", new[] { 3f, 3f });
         Text prompt = Obj(name + " Prompt", at + Vector3.up * 2.5f, h.transform).AddComponent<Text>();
@@ -316,10 +315,10 @@ public static class Level
         SkinnedMeshRenderer skin = h.AddComponent<SkinnedMeshRenderer>();
         skin.sharedMesh = new Mesh { name = name };
         Sentry_DoppleRef dopRef = h.AddComponent<Sentry_DoppleRef>().Set("sight", sight).Set("rend", skin);
-        GameObject signal = Obj(name + " Faint Signal", at + new Vector3(0, 0.5f, 1), h.transform);
+        GameObject signal = Obj(name + " Faint Signal", at + Vector3.forward, h.transform);
         signal.tag = "FaintSignal";
-        signal.AddComponent<BoxCollider>().Set("size", new Vector3(0.5f, 0.5f, 0.5f)).isTrigger = true;
-        Faint_Signal faint = signal.AddComponent<Faint_Signal>().Set("poi", Noise(name + " Faint Noise", signal.transform.position, 12, false, signal.transform));
+        signal.AddComponent<BoxCollider>().Set("size", new Vector3(1, 2, 1)).Set("center", Vector3.up).isTrigger = true;
+        Faint_Signal faint = signal.AddComponent<Faint_Signal>().Set("poi", Noise(signal, 12));
         signal.SetActive(false);
         Sentry_Agent agent = h.AddComponent<Sentry_Agent>().Set("idlePoint", idle).Set("anim", anim).Set("aiPrompt", prompt).Set("sentrySences", sight)
             .Set("faintParticles", Effect(name + " Faint Effect", at, h.transform)).Set("faintSignal", faint).Set("dopRef", dopRef).Set("panicTarget", panicTarget);
