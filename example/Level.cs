@@ -370,10 +370,9 @@ public static class Level
         // Story and mode events, raised only through prompts' follow-ups and switches.
         Prompt("Intro", "Night falls. Find the key to the front door.", "", "CameraSettingsUpdated", 1).Set("autoTrigger", 0.1f);
         Switch("TV", new Vector3(4, 0.5f, 0), "Player_CutsceneMode");
-        Prompt("News", "The news: neighbours report strange shadows.", "Player_CutsceneMode", "FreeCamera", 1);
-        Prompt("News End", "Back to the hunt.", "FreeCamera", "Player_PlayMode", 0.5f);
+        Prompt("News", "The news: neighbours report strange shadows.", "Player_CutsceneMode", "Player_PlayMode", 1);
         Prompt("Game Over", "Too much panic: the house wakes up. Game over.", "GameFailed_End");
-        PromptTrigger doorOpened = Prompt("Door Opened", "The front door creaks open.").Set("oneShot", true);
+        PromptTrigger doorOpened = Prompt("Door Opened", "The front door creaks open.", "", "FreeCamera").Set("oneShot", true);
         Zone("Doorway", "It is bright ahead: stay in the shadows.", new Vector3(0, 1, 8), new Vector3(4, 2, 1));
         Zone("Hall", "The back hall is open now.", new Vector3(0, 1, -6), new Vector3(4, 2, 1), "UnlockBackDoor");
 

@@ -109,7 +109,8 @@ namespace UnityEngine
             lastFrame = World.frame;
             try
             {
-                done = !routine.MoveNext();
+                // A coroutine stopped during its own step stays stopped.
+                done = !routine.MoveNext() || done;
                 resumeAt = !done && routine.Current is WaitForSeconds w ? World.time + w.seconds : 0;
             }
             catch (Exception e)
