@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
 using UnityEngine.Audio;
@@ -30,9 +29,9 @@ public static class Level
     }
 
     /// <summary>A solid box with a blank mesh named after it, so a highlight shows its name.</summary>
-    public static GameObject Block(string name, Vector3 position, Vector3 size, Transform parent = null)
+    public static GameObject Block(string name, Vector3 position, Vector3 size)
     {
-        GameObject o = Obj(name, position, parent);
+        GameObject o = Obj(name, position);
         o.AddComponent<BoxCollider>().size = size;
         o.AddComponent<MeshFilter>().mesh = new Mesh { name = name };
         o.AddComponent<MeshRenderer>();
@@ -419,7 +418,7 @@ public static class Level
 
         // A practice double in the corner that moves with the same input through Player_MoveTypes.
         GameObject echo = Block("Echo", new Vector3(-12, 1, -12), new Vector3(0.6f, 2, 0.6f));
-        echo.AddComponent<Rigidbody>().isKinematic = true;
+        echo.AddComponent<Rigidbody>();
         echo.AddComponent<Player_MoveTypes>();
     }
 }

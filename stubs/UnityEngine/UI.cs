@@ -58,8 +58,8 @@ namespace UnityEngine.EventSystems
     public class EventSystem : MonoBehaviour
     {
         public static EventSystem current { get; internal set; }
-        public GameObject currentSelectedGameObject { get; private set; }
         public GameObject firstSelectedGameObject;
+        GameObject selected;
         bool moved;
 
         void OnEnable() => current = this;
@@ -71,13 +71,13 @@ namespace UnityEngine.EventSystems
 
         public void SetSelectedGameObject(GameObject selected)
         {
-            currentSelectedGameObject = selected;
+            this.selected = selected;
             foreach (ISelectHandler h in selected.components.OfType<ISelectHandler>().ToList()) h.OnSelect(new BaseEventData());
         }
 
         void Update()
         {
-            GameObject from = currentSelectedGameObject;
+            GameObject from = selected;
             float v = Input.GetAxis("Vertical");
             if (from != null && !moved && Mathf.Abs(v) > 0.5f)
             {
@@ -89,8 +89,8 @@ namespace UnityEngine.EventSystems
                 if (next) SetSelectedGameObject(next.gameObject);
             }
             moved = Mathf.Abs(v) > 0.5f;
-            if (currentSelectedGameObject != null && Input.GetButtonDown("Submit"))
-                currentSelectedGameObject.GetComponent<UI.Button>()?.onClick.Invoke();
+            if (selected != null && Input.GetButtonDown("Submit"))
+                selected.GetComponent<UI.Button>()?.onClick.Invoke();
         }
     }
 }
