@@ -6,8 +6,6 @@ using Xunit;
 
 public class InteractableTests : GameTest
 {
-    static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
-
     void Use()
     {
         Run(1, "VampOne");

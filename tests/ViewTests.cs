@@ -4,8 +4,6 @@ using Xunit;
 
 public class ViewTests : GameTest
 {
-    static bool Near(Vector3 a, Vector3 b) => Vector3.Distance(a, b) < 1e-3f;
-
     [Fact] // job 37
     public void TheCameraFollowsTurnsPitchesAndZoomsWithinItsClamps()
     {
