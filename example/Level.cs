@@ -133,15 +133,15 @@ public static class Level
         p.AddComponent<PlayerManager>();
         Player_Movement move = p.AddComponent<Player_Movement>().Set("anim", anim).Set("doppleAnim", doppleAnim);
         p.AddComponent<PlayerHand>().Set("selectRange", reach).Set("selectCenter", ahead).Set("objDisplay", objDisplay).Set("anim", anim);
-        p.AddComponent<Player_Inv>().Set("inv", new Pickupable[2]).Set("hands", hands);
+        Player_Inv inv = p.AddComponent<Player_Inv>().Set("inv", new Pickupable[2]).Set("hands", hands);
         p.AddComponent<Player_Drag>().Set("playerScript", move).Set("selectRange", reach).Set("selectCenter", ahead).Set("objDisplay", pushDisplay).Set("range", 2f);
         p.AddComponent<PlayerVisable>().Set("lightMask", LightMask).Set("shadowVisual", Effect("Shadow", at, p.transform)).Set("rend", skin);
         p.AddComponent<Dopple>().Set("powerDrain", -5f).Set("doppleBody", doppleBody).Set("doppleMesh", doppleSkin)
             .Set("normalBody", body).Set("effectCurrent", Effect("Dopple Effect", at));
         p.AddComponent<Teleport>().Set("playerAvatar", p.transform).Set("powerDrain", -45f);
-        PlayerInv carry = p.AddComponent<PlayerInv>().Set("hands", hands).Set("inputs", new[] { "DropBoth" }).Set("inv", new Pickupable[2])
+        p.AddComponent<PlayerInv>().Set("hands", hands).Set("inputs", new[] { "DropBoth" }).Set("inv", new Pickupable[2])
             .Set("howToDrop", Prompt("Drop Hint", "DropBoth drops what you carry"));
-        p.AddComponent<DragObject>().Set("playerInv", carry).Set("playerScript", move).Set("audio", Sound(body)).Set("moveMult", 2f);
+        p.AddComponent<DragObject>().Set("playerInv", inv).Set("playerScript", move).Set("audio", Sound(body)).Set("moveMult", 2f);
         p.AddComponent<PlayerPush>().Set("InputButton", "Grab").Set("pushForce", 12f).Set("joint", p.AddComponent<SpringJoint>());
         GameObject select = Obj("Select Human", at, p.transform);
         select.layer = IgnoreRaycast;
@@ -193,7 +193,8 @@ public static class Level
         GameObject o = Block("Grate", at, new Vector3(1, 0.2f, 1));
         GameObject down = Obj("Grate Knocked Down", at);
         down.SetActive(false);
-        return o.AddComponent<Grate>().Set("GrateObject", Obj("Grate Bars", at, o.transform)).Set("knockedDown", down).Set("TriggerNoise", Sound(o));
+        return o.AddComponent<Grate>().Set("GrateObject", Obj("Grate Bars", at, o.transform)).Set("knockedDown", down).Set("TriggerNoise", Sound(o))
+            .Set("SelectionVisual", o.transform);
     }
 
     public static LightSwitch LightSwitch(Vector3 at, GameObject lightArea)
@@ -260,8 +261,10 @@ public static class Level
         GameObject o = Block("Speakers", at, new Vector3(1, 1.5f, 0.6f));
         GameObject wave = Obj("Speaker Wave", at + Vector3.up);
         wave.AddComponent<MeshRenderer>();
+        // Added before the Speakers so that its Update runs first and the pulse the Speakers set stays.
+        AnimateTexture pulse = wave.AddComponent<AnimateTexture>();
         return o.AddComponent<Speakers>().Set("on", true).Set("passiveBeat", Sound(o)).Set("activeBeat", Sound(o))
-            .Set("effectVisual", wave.AddComponent<AnimateTexture>().Set("animSpeed", new Vector2(0.5f, 0))).Set("profile", new PostProcessProfile());
+            .Set("effectVisual", pulse).Set("profile", new PostProcessProfile());
     }
 
     public static Bounceable Bounceable(string name, Vector3 at)
@@ -368,8 +371,9 @@ public static class Level
 
         // Story and mode events, raised only through prompts' follow-ups and switches.
         Prompt("Intro", "Night falls. Find the key to the front door.", "", "CameraSettingsUpdated", 1).Set("autoTrigger", 0.1f);
-        Switch("TV", new Vector3(4, 0.5f, 0), "Player_CutsceneMode");
-        Prompt("News", "The news: neighbours report strange shadows.", "Player_CutsceneMode", "Player_PlayMode", 1);
+        Switch("TV", new Vector3(4, 0.5f, 0), "Player_CutsceneMode").gameObject.AddComponent<AnimateTexture>().Set("animSpeed", new Vector2(0.5f, 0));
+        Prompt("News", "The news: neighbours report strange shadows.", "Player_CutsceneMode", "NewsWeather", 0.5f);
+        Prompt("Weather", "And the weather: a moonless night.", "NewsWeather", "Player_PlayMode", 0.5f);
         Prompt("Game Over", "Too much panic: the house wakes up. Game over.", "GameFailed_End");
         PromptTrigger doorOpened = Prompt("Door Opened", "The front door creaks open.", "", "FreeCamera").Set("oneShot", true);
         Zone("Doorway", "It is bright ahead: stay in the shadows.", new Vector3(0, 1, 8), new Vector3(4, 2, 1));

@@ -68,7 +68,7 @@ public class AI_IntrestPoint : Action
             }
             if (h.GetComponent<PatrollerAI>())
             {
-                h.GetComponent<PatrollerAI>().HearNoise(transform.position);
+                h.GetComponent<PatrollerAI>().HearNoise(positionPoint.position);
             }
         }
     }

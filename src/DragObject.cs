@@ -15,7 +15,7 @@ public class DragObject : MonoBehaviour
     float minDis = 2f;
 
     [SerializeField]
-    PlayerInv playerInv;
+    Player_Inv playerInv;
 
     [SerializeField]
     Player_Movement playerScript;

@@ -66,8 +66,8 @@ public class PlayerHand : PlayerUpdates {
                             Debug.Log("End Action");
                             targetObject = null;
                         }
-                        //When the input is let go
-                    } else if (Input.GetButtonUp(inputButton)) {
+                        //When the input is let go, or went up while the hand was not ticked
+                    } else if (Input.GetButtonUp(inputButton) || actionHappening) {
                         targetObject.IntractEnd();
                         objDisplay.ClearObject();
                         actionHappening = false;

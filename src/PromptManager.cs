@@ -88,9 +88,8 @@ public class PromptManager : MonoBehaviour {
 
 		yield return new WaitForSeconds(fadeTime);
 
-        // eventAfter is read after the fade, so a prompt started meanwhile changes which event
-        // fires.
-        EventManager.TriggerEvent(eventAfter);
+        string followUp = eventAfter;
         eventAfter = string.Empty;
+        EventManager.TriggerEvent(followUp);
 	}
 }

@@ -99,6 +99,8 @@ public class InteractableTests : GameTest
     {
         Grate grate = null;
         Scene(() => grate = Level.Grate(new Vector3(0, 0.1f, 1.2f)));
+        Run(1);
+        Assert.Equal("Grate", Highlighted);
         Use();
         Assert.True(Field<AudioSource>(grate, "TriggerNoise").isPlaying);
         Assert.False(Field<GameObject>(grate, "GrateObject").activeSelf);
@@ -137,7 +139,7 @@ public class InteractableTests : GameTest
             body = Level.Body(new Vector3(0, 0.2f, 1.3f));
             key = Level.Key(new Vector3(6, 0.15f, 6));
         });
-        Player.GetComponent<PlayerInv>().StoreObject(key);
+        Player.GetComponent<Player_Inv>().StoreObject(key);
         Run(1, "VampOne");
         Assert.Null(key.transform.parent);
         Run(20, "VampOne", "Vertical=-1");
@@ -312,6 +314,7 @@ public class InteractableTests : GameTest
         Run(10);
         Assert.True(can.transform.position.x > 1.5f);
         Assert.True(Field<Vector2>(speakers, "visualPoint").y < -0.8f);
+        Assert.Equal(Field<Vector2>(speakers, "visualPoint").y, Field<AnimateTexture>(speakers, "effectVisual").GetComponent<MeshRenderer>().material.mainTextureOffset.y);
 
         ChromaticAberration chrome = Field<PostProcessProfile>(speakers, "profile").GetSetting<ChromaticAberration>();
         Run(1, "VampOne");
@@ -351,6 +354,18 @@ public class InteractableTests : GameTest
         Run(20);
         Assert.Equal("", Shown);
         Assert.Equal(0, after());
+    }
+
+    [Fact] // jobs 23 and 24: a follow-up that starts the next prompt keeps that prompt's own follow-up
+    public void AFollowUpCanStartTheNextPromptOfAChain()
+    {
+        Func<int> done = Count("Done");
+        Scene(() => Level.Prompt("Second", "Part two", "Next", "Done", 0.2f));
+        Find<PromptManager>().NewPrompt("Part one", 0.2f, "Next");
+        Run(35);
+        Assert.Equal("Part two", Shown);
+        Run(35);
+        Assert.Equal(1, done());
     }
 
     [Fact] // job 24

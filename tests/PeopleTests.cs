@@ -315,7 +315,7 @@ public class PeopleTests : GameTest
         Scene(() =>
         {
             guard = Level.Guard(new Vector3(8, 0, 10), Player.transform);
-            noise = Level.Noise("Noise", new Vector3(8, 0, 4), 8);
+            noise = Level.Noise("Noise", new Vector3(8, 0, 4), 8).Set("positionPoint", Level.Obj("Spot", new Vector3(6, 0, 4)).transform);
         });
         Run(10);
         Assert.Equal(new Vector3(8, 0, 10), guard.transform.position);
@@ -323,7 +323,7 @@ public class PeopleTests : GameTest
         Run(2);
         Assert.Equal("!", Says(guard));
         RunUntil(() => Says(guard) == "?");
-        Assert.True(guard.transform.position.z < 5);
+        Assert.True(Vector3.Distance(new Vector3(6, 0, 4), guard.transform.position) < 1);
         RunUntil(() => Mode(guard) == "Idle");
         Run(200);
         Assert.True(Vector3.Distance(new Vector3(8, 0, 10), guard.transform.position) <= 0.5f);

@@ -150,6 +150,24 @@ public class PlayerTests : GameTest
         Assert.Contains("Intract on Bell Called ", Logs);
     }
 
+    [Fact] // jobs 2 and 5: a use that starts a cutscene ends when play resumes
+    public void AUseThatStartsACutsceneEndsWhenPlayResumes()
+    {
+        Pickupable key = null;
+        Scene(() =>
+        {
+            Level.Switch("TV", new Vector3(0, 0.5f, 1.2f), "Player_CutsceneMode");
+            key = Level.Key(new Vector3(5, 0.15f, 1.2f));
+        });
+        Run(1, "VampOne");
+        Run(1);
+        EventManager.TriggerEvent("Player_PlayMode");
+        Player.transform.position = new Vector3(5, 0, 0);
+        Run(1);
+        Run(1, "VampOne");
+        Assert.Equal("Hand L", key.transform.parent?.name);
+    }
+
     [Fact] // job 7
     public void PickedUpItemsGoToTheFirstFreeHandAndDropByAxis()
     {
