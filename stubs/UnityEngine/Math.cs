@@ -177,7 +177,7 @@ namespace UnityEngine
     {
         static System.Random rng = new System.Random();
         public static void InitState(int seed) { rng = new System.Random(seed); }
-        // Float range includes both ends; the int range leaves out max, as Unity's.
+        // Float range from min up to but not reaching max; the int range leaves out max, as Unity's.
         public static float Range(float min, float max) => min + (float)rng.NextDouble() * (max - min);
         public static int Range(int min, int max) => max > min ? rng.Next(min, max) : min;
     }

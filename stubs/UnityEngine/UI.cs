@@ -57,12 +57,9 @@ namespace UnityEngine.EventSystems
     /// <summary>Holds the selected object; Vertical moves the selection between buttons, Submit clicks.</summary>
     public class EventSystem : MonoBehaviour
     {
-        public static EventSystem current { get; internal set; }
         public GameObject firstSelectedGameObject;
         GameObject selected;
         bool moved;
-
-        void OnEnable() => current = this;
 
         void Start()
         {
