@@ -317,8 +317,11 @@ public class InteractableTests : GameTest
         Assert.Equal(Field<Vector2>(speakers, "visualPoint").y, Field<AnimateTexture>(speakers, "effectVisual").GetComponent<MeshRenderer>().material.mainTextureOffset.y);
 
         ChromaticAberration chrome = Field<PostProcessProfile>(speakers, "profile").GetSetting<ChromaticAberration>();
+        Rigidbody body = can.GetComponent<Rigidbody>();
         Run(1, "VampOne");
+        body.velocity = Vector3.zero;
         Run(25, "VampOne");
+        Assert.True(body.velocity.x > 0);
         Assert.True(Field<AudioSource>(speakers, "activeBeat").isPlaying);
         Assert.InRange(chrome.intensity.value, 0.01f, 1f);
         Run(1);

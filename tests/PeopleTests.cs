@@ -24,18 +24,21 @@ public class PeopleTests : GameTest
     [Fact] // job 22
     public void ANoisePointDrawsHumansInRangeAndKeepsOnlyTheInterested()
     {
-        Sentry_Agent near = null, far = null;
+        Sentry_Agent near = null, far = null, deaf = null;
         AI_IntrestPoint noise = null, other = null;
         Scene(() =>
         {
             near = Level.Human("Near", new Vector3(-3, 0, 10), Exit());
             far = Level.Human("Far", new Vector3(20, 0, 20), Exit());
+            deaf = Level.Human("Other Layer", new Vector3(3, 0, 10), Exit());
+            deaf.gameObject.layer = 0;
             noise = Level.Noise("Noise", new Vector3(0, 0, 8), 8, true);
             other = Level.Noise("Other", new Vector3(-6, 0, 10), 8);
         });
         noise.IntractStart();
         Assert.Same(noise, Field<AI_IntrestPoint>(near, "CurrentPOI"));
         Assert.Null(Field<AI_IntrestPoint>(far, "CurrentPOI"));
+        Assert.Null(Field<AI_IntrestPoint>(deaf, "CurrentPOI"));
         noise.IntractUpdate();
         Assert.Single(Field<List<Sentry_Agent>>(noise, "AIInRange"));
         other.IntractStart();
@@ -227,6 +230,26 @@ public class PeopleTests : GameTest
     }
 
     [Fact] // job 31
+    public void SightNeedsTheViewConeAndAClearLine()
+    {
+        Sentry_Agent alice = null;
+        Scene(() =>
+        {
+            Level.LitArea(new Vector3(0, 1, 8), new Vector3(16, 4, 16));
+            alice = Level.Human("Alice", new Vector3(0, 0, 8), Exit(), 0);
+            Level.Block("Wall", new Vector3(0, 1, 6), new Vector3(4, 2, 0.3f));
+        });
+        Player.transform.position = new Vector3(0, 0, 11);
+        Run(30);
+        Assert.True(Player.GetComponent<PlayerVisable>().inLight);
+        Assert.Equal("Idle", Mode(alice));
+        Player.transform.position = new Vector3(0, 0, 4);
+        Run(30);
+        Assert.Equal("Idle", Mode(alice));
+        Assert.Equal("", Says(alice));
+    }
+
+    [Fact] // job 31
     public void OnlyTheHumanWhoseFormIsWornSeesTheDisguise()
     {
         Sentry_Agent alice = null, bob = null;
@@ -268,19 +291,28 @@ public class PeopleTests : GameTest
     public void AFaintedHumanIsFoundReportedAndVanishes()
     {
         Sentry_Agent alice = null, bob = null;
+        GameObject wall = null;
         Scene(() =>
         {
             alice = Level.Human("Alice", new Vector3(0, 0, 3), Exit());
-            bob = Level.Human("Bob", new Vector3(4, 0, 8), Exit());
+            bob = Level.Human("Bob", new Vector3(4, 0, 8), Exit(), 0);
+            bob.gameObject.SetActive(false);
+            wall = Level.Block("Wall", new Vector3(2, 1, 5), new Vector3(3, 2, 0.3f));
         });
         Run(1, "Teleport");
         Player.transform.position = new Vector3(-8, 0, 0);
         GameObject signal = Field<Faint_Signal>(alice, "faintSignal").gameObject;
         Assert.True(signal.activeSelf);
+        Assert.Equal(32f, Panic);
+        Run(160);
+        bob.gameObject.SetActive(true);
+        Run(30);
+        Assert.True(signal.activeSelf);
+        wall.SetActive(false);
         RunUntil(() => Says(bob) == "999");
         Assert.Equal("A fainted body was found!!", Shown);
         Assert.False(signal.activeSelf);
-        Assert.True(Panic >= 32);
+        Assert.Equal(87f, Panic);
         Run(210);
         Assert.False(alice.gameObject.activeSelf);
         Assert.Equal("Idle", Mode(bob));
@@ -333,7 +365,14 @@ public class PeopleTests : GameTest
     public void TheGuardFacesAPlayerInViewThenSearchesTheLastSeenSpot()
     {
         PatrollerAI guard = null;
-        Scene(() => guard = Level.Guard(new Vector3(0, 0, 5), Player.transform));
+        Scene(() =>
+        {
+            guard = Level.Guard(new Vector3(0, 0, 5), Player.transform);
+            Player.transform.position = new Vector3(0, 0, 8);
+        });
+        Run(5);
+        Assert.Equal("Idle", Mode(guard));
+        Player.transform.position = Vector3.zero;
         Run(5);
         Assert.Equal("Attack", Mode(guard));
         Animator anim = Field<Animator>(guard, "anim");

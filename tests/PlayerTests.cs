@@ -63,6 +63,12 @@ public class PlayerTests : GameTest
         Run(50);
         Assert.Equal(0f, Player.transform.position.y, 2);
         Assert.True(Player.GetComponent<CharacterController>().isGrounded);
+
+        Run(3, "CameraX=1");
+        Vector3 facing = Camera.main.transform.forward, from = Player.transform.position;
+        facing.y = 0;
+        Run(1, "Vertical=1");
+        Assert.True(Vector3.Angle(facing, Player.transform.position - from) < 1);
     }
 
     [Fact] // job 3: a jump pressed in the air does nothing
@@ -119,7 +125,7 @@ public class PlayerTests : GameTest
         {
             spot = Level.ChargeSpot(new Vector3(0.1f, 0.5f, 1.3f));
             Level.Switch("Other", new Vector3(0.7f, 0.5f, 1.2f), "");
-            Level.Crate(new Vector3(-0.3f, 0.6f, 1.5f));
+            Level.Crate(new Vector3(0, 0.6f, 2.1f));
         });
         Find<PowerManager>().Set("power", 50f);
         Run(1);
@@ -142,12 +148,14 @@ public class PlayerTests : GameTest
     public void HoldingOnAReceiverWithoutTargetKeepsItValid()
     {
         Func<int> raised = Count("Ping");
-        Scene(() => Level.Switch("Bell", new Vector3(0, 0.5f, 1.2f), "Ping"));
+        IntractReciver bell = null;
+        Scene(() => bell = Level.Switch("Bell", new Vector3(0, 0.5f, 1.2f), "Ping").Set("Oneshot", true));
         Run(1, "VampOne");
         Run(20, "VampOne");
+        Assert.True(bell.CheckValid());
         Run(1);
         Assert.Equal(1, raised());
-        Assert.Contains("Intract on Bell Called ", Logs);
+        Assert.False(bell.CheckValid());
     }
 
     [Fact] // jobs 2 and 5: a use that starts a cutscene ends when play resumes
