@@ -45,8 +45,6 @@ public class PlayerHand : PlayerUpdates {
 
         if (!handDisabled) {
             if (targetList.Count > 0) {
-                // targetObject is null on this path, so the CheckValid call below dereferences
-                // null whenever the list is non-empty without a target.
                 if (targetObject != null) {
                     //If the input pressed once
                     if (Input.GetButtonDown(inputButton)) {
@@ -54,7 +52,7 @@ public class PlayerHand : PlayerUpdates {
                         targetObject.IntractStart();
                         objDisplay.ClearObject();
                         //With the input pressed
-                    } else if (Input.GetButton(inputButton)) {
+                    } else if (Input.GetButton(inputButton) && actionHappening) {
                         // Holding the button keeps the action going only while the target reports
                         // it valid; once invalid the target is dropped.
                         if (targetObject.IntractValid()) {
@@ -67,7 +65,7 @@ public class PlayerHand : PlayerUpdates {
                             targetObject = null;
                         }
                         //When the input is let go, or went up while the hand was not ticked
-                    } else if (Input.GetButtonUp(inputButton) || actionHappening) {
+                    } else if (actionHappening) {
                         targetObject.IntractEnd();
                         objDisplay.ClearObject();
                         actionHappening = false;
@@ -76,9 +74,9 @@ public class PlayerHand : PlayerUpdates {
                     } else {
                         objDisplay.ClearObject();
                     }
-                } else if (targetObject.CheckValid() && targetObject.SelectionVisual != null) {
-                    objDisplay.NewObject(targetObject.SelectionVisual);
                 } else {
+                    // No target (a destroyed one): no action can go on, and the scan below picks again.
+                    actionHappening = false;
                     objDisplay.ClearObject();
                 }
             } else {

@@ -58,7 +58,7 @@ public class Player_Drag : PlayerUpdates
                         targetObject.IntractStart();
                         objDisplay.ClearObject();
                     }
-                    else if (Input.GetButton(pushButton))
+                    else if (Input.GetButton(pushButton) && actionHappening)
                     {
                         // While the button is held, the push ends as soon as the target reports
                         // invalid. The target is then cleared so the next scan can choose another.
@@ -75,7 +75,7 @@ public class Player_Drag : PlayerUpdates
                             targetObject = null;
                         }
                     }
-                    else if (Input.GetButtonUp(pushButton))
+                    else if (Input.GetButtonUp(pushButton) && actionHappening)
                     {
                         // Releasing ends the interaction but keeps the current target selected.
                         targetObject.IntractEnd();
@@ -91,12 +91,10 @@ public class Player_Drag : PlayerUpdates
                         objDisplay.ClearObject();
                     }
                 }
-                else if (targetObject.CheckValid() && targetObject.SelectionVisual != null)
-                {
-                    objDisplay.NewObject(targetObject.SelectionVisual);
-                }
                 else
                 {
+                    // No target (a destroyed one): no push can go on, and the scan below picks again.
+                    actionHappening = false;
                     objDisplay.ClearObject();
                 }
             }

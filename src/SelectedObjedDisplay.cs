@@ -19,14 +19,14 @@ public class SelectedObjedDisplay : MonoBehaviour {
 
     public void NewObject(Transform newObject) {
         // Without a MeshFilter on the new object, the previous targetFilter is reused; after
-        // ClearObject that is null and the mesh copy below throws.
+        // ClearObject there is none, and no mesh shows.
         if (newObject.GetComponent<MeshFilter>() != null) {
 			targetFilter = newObject.GetComponent<MeshFilter>();
         }
         
         targetObject = newObject;
         
-        meshFilter.mesh = targetFilter.mesh;
+        meshFilter.mesh = targetFilter != null ? targetFilter.mesh : null;
 
         // Copies localScale into this object's local scale, so it matches only when both have the
         // same parent scale.

@@ -204,11 +204,18 @@ public class InteractableTests : GameTest
         Assert.True(mat.GetColor("_EmissionColor").b < 1);
         Assert.True(Field<AudioSource>(spot, "audio").isPlaying);
 
+        IntractReciver next = Level.QuickLight(new Vector3(0, 1, -4.8f), null).GetComponent<IntractReciver>().Set("Oneshot", true);
         Player.transform.position = new Vector3(0, 0, -6);
         Run(1, "VampOne");
         Assert.False(spot.IntractValid());
         Assert.False(Field<ParticleSystem>(spot, "eletricSparks").isPlaying);
         Assert.Equal(1f, mat.GetColor("_EmissionColor").b);
+        // Still holding, the light now in reach was never started, so it is neither updated nor ended.
+        float charged = Power;
+        Run(5, "VampOne");
+        Run(1);
+        Assert.Equal(charged, Power);
+        Assert.True(next.CheckValid());
     }
 
     [Fact] // job 17

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -142,6 +143,25 @@ public class PlayerTests : GameTest
         Run(1);
         Assert.False(Field<ParticleSystem>(spot, "eletricSparks").isPlaying);
         Assert.False(anim.GetBool("Charging"));
+    }
+
+    [Fact] // jobs 5 and 12: a scene's candidate list without a target, and a visual without a mesh
+    public void TheHandsRescanAListWithoutATargetAndHighlightAVisualWithoutAMesh()
+    {
+        Transform marker = null;
+        Host.Load(() =>
+        {
+            Player = Level.Core(Vector3.zero);
+            IntractReciver bell = Level.Switch("Bell", new Vector3(0, 0.5f, 1.2f), "");
+            marker = Level.Obj("Marker", new Vector3(0, 2, 1.2f)).transform;
+            bell.Set("SelectionVisual", marker);
+            Player.GetComponent<PlayerHand>().Set("targetList", new List<Intractable> { bell });
+            Player.GetComponent<Player_Drag>().Set("targetList", new List<Pushable> { Level.Crate(new Vector3(0, 0.6f, 2.1f)) });
+        });
+        Run(2);
+        Assert.Null(Highlighted);
+        Assert.Equal(marker.position, Find<SelectedObjedDisplay>().transform.position);
+        Assert.Equal("Crate", Object.FindObjectsOfType<SelectedObjedDisplay>()[1].GetComponent<MeshFilter>().mesh?.name);
     }
 
     [Fact] // jobs 5 and 6: holding the button on an event-only receiver
