@@ -94,7 +94,7 @@ public class PatrollerAI : MonoBehaviour
                 }
                 else
                 {
-                    playAnim = 1;
+                    playAnim = 0;
                     agent.speed = moveSpeed;
                     modeCountdown = 1;
                     mode = AIModes.Search;

@@ -77,9 +77,8 @@ public class SelectHuman : MonoBehaviour{
 		for (int i = 0; i < surroundingDopples.Count; i++) {
 			//Get Dir
 			Vector3 localMove = surroundingDopples[i].transform.position - transform.position;
-			// The y component becomes the player's height rather than 0, so height affects the
-			// angle.
-			localMove.y = transform.position.y;
+			// Flattened, so only the turn away from the facing counts, at any height.
+			localMove.y = 0;
 			//First chk local dis
 			float locAng = Vector3.Angle(transform.forward, localMove);
 

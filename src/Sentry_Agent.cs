@@ -158,7 +158,14 @@ public class Sentry_Agent : MonoBehaviour
 
                     break;
                 case AIModes.POITravel:
-
+                    // Unity's == treats a destroyed POI as null, so destroying or deactivating it
+                    // both send the bystander back to Idle.
+                    if (CurrentPOI == null || !CurrentPOI.gameObject.activeSelf)
+                    {
+                        CurrentPOI = null;
+                        ReturnToIdle();
+                        break;
+                    }
                     agent.SetDestination(CurrentPOI.positionPoint.position);
                     agent.speed = baseSpeed;
 
@@ -179,19 +186,11 @@ public class Sentry_Agent : MonoBehaviour
                         if (!audio.isPlaying) { audio.loop = false; audio.Play(); }
                         mode = AIModes.Detecting;
                     }
-
-                    // Unity's == treats a destroyed POI as null, so destroying or deactivating it
-                    // both send the bystander back to Idle.
-                    if (CurrentPOI == null || !CurrentPOI.gameObject.activeSelf)
-                    {
-                        CurrentPOI = null;
-                        ReturnToIdle();
-                    }
                     break;
                 case AIModes.POIObserve:
-                    // Starts at lingerTime and is refreshed by KeepIntrest; when it runs out, the
-                    // POI is dropped and the check below returns to Idle in the same frame.
-                    if (pointOfIntrestCount > 0)
+                    // Starts at lingerTime and is refreshed by KeepIntrest; when it runs out or the
+                    // POI is gone, it is dropped and the check below returns to Idle in the same frame.
+                    if (pointOfIntrestCount > 0 && CurrentPOI != null)
                     {
                         agent.SetDestination(this.transform.position);
                         aiPrompt.text = "What?";
@@ -297,7 +296,7 @@ public class Sentry_Agent : MonoBehaviour
 
     /// <summary>
     /// fainted guards this so panic and effects apply once. Sight is disabled and any running
-    /// fright is stopped. Faint mode does nothing per frame, so the bystander stays put.
+    /// fright or phone call is stopped. Faint mode does nothing per frame, so the bystander stays put.
     /// </summary>
     public void TriggerFaint()
     {
@@ -307,6 +306,7 @@ public class Sentry_Agent : MonoBehaviour
             audio.volume = 0;
             sentrySences.enabled = false;
             StopCoroutine("FrightReaction");
+            StopCoroutine("FaintReaction");
             fainted = true;
             panic.AddPaincOneShot(panicA_faint);
             mode = AIModes.Faint;
@@ -365,7 +365,7 @@ public class Sentry_Agent : MonoBehaviour
     void RotateTowards(Vector3 target)
     {
         Vector3 direction = (target - this.transform.position).normalized;
-        direction.y = this.transform.position.y;
+        direction.y = 0;
         Quaternion lookRotation = Quaternion.LookRotation(direction);
         transform.rotation = Quaternion.Slerp(transform.rotation, lookRotation, Time.deltaTime * turnSpeed);
     }

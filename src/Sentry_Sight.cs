@@ -79,12 +79,6 @@ public class Sentry_Sight : MonoBehaviour
             }
 
         }
-        else
-        {
-            // Any other collider staying in the trigger resets this flag, so it can flicker when
-            // several colliders overlap.
-            playerInArea = false;
-        }
 
         //finding signals
         if(Other.tag== "FaintSignal")

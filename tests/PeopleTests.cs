@@ -150,6 +150,22 @@ public class PeopleTests : GameTest
         Assert.False(marker.isPlaying);
     }
 
+    [Fact] // jobs 28 and 30 on raised ground: the selection's angle and the bystanders' turns stay flat
+    public void OnRaisedGroundSelectionAndTurningIgnoreTheHeight()
+    {
+        Sentry_Agent near = null;
+        Host.Load(() =>
+        {
+            Player = Level.Core(new Vector3(0, 3, 0));
+            Level.Block("Platform", new Vector3(0, 2.5f, 0), new Vector3(20, 1, 20));
+            near = Level.Human("Near", new Vector3(0.5f, 3, 1), Exit(), 0);
+            Level.Human("Wide", new Vector3(2.4f, 3, 3), Exit(), 0);
+        });
+        Run(60);
+        Assert.Same(Field<Sentry_DoppleRef>(near, "dopRef"), Find<SelectHuman>().GetCurrent());
+        Assert.Equal(0f, near.transform.forward.y, 2);
+    }
+
     [Fact] // job 29
     public void ThePlayerIsLitInsideALightAreaAndShadedOutside()
     {
@@ -247,6 +263,8 @@ public class PeopleTests : GameTest
         Run(30);
         Assert.Equal("Idle", Mode(alice));
         Assert.Equal("", Says(alice));
+        // The wall staying in the sight sphere too leaves the player in the area.
+        Assert.True(Field<Sentry_Sight>(alice, "sentrySences").playerInArea);
     }
 
     [Fact] // job 31
@@ -318,6 +336,26 @@ public class PeopleTests : GameTest
         Assert.Equal("Idle", Mode(bob));
     }
 
+    [Fact] // jobs 26 and 33: a human who faints during the call stays down
+    public void AHumanWhoFaintsDuringTheCallStaysDown()
+    {
+        Sentry_Agent bob = null;
+        Scene(() =>
+        {
+            Level.Human("Alice", new Vector3(0, 0, 3), Exit());
+            bob = Level.Human("Bob", new Vector3(4, 0, 8), Exit(), 0);
+        });
+        Run(1, "Teleport");
+        RunUntil(() => Says(bob) == "999");
+        Player.transform.position = new Vector3(4, 0, 6);
+        Run(2);
+        Run(1, "Teleport");
+        Assert.True(bob.fainted);
+        Run(250);
+        Assert.Equal("Faint", Mode(bob));
+        Assert.Equal("", Says(bob));
+    }
+
     [Fact] // job 34
     public void FinalPanicSendsEveryoneFleeingAndEndsThePanicMeter()
     {
@@ -359,6 +397,11 @@ public class PeopleTests : GameTest
         RunUntil(() => Mode(guard) == "Idle");
         Run(200);
         Assert.True(Vector3.Distance(new Vector3(8, 0, 10), guard.transform.position) <= 0.5f);
+
+        // A noise within its stopping distance: it is there already, searches and goes back.
+        Level.Noise("Creak", guard.transform.position + Vector3.right * 0.2f, 8).IntractStart();
+        RunUntil(() => Says(guard) == "?");
+        RunUntil(() => Mode(guard) == "Idle");
     }
 
     [Fact] // job 35
