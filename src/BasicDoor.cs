@@ -61,8 +61,8 @@ public class BasicDoor : Action {
                 doorLock.Play();
        
                 // The collider is switched off for 0.2 seconds on each toggle.
-                StopCoroutine(EnableDoor());
-                StartCoroutine(EnableDoor());
+                StopCoroutine("EnableDoor");
+                StartCoroutine("EnableDoor");
                 anim.SetBool("Open", open);
                 doorAudio.Play();
                 // The chained action fires on every toggle, whether opening or closing.
@@ -81,8 +81,8 @@ public class BasicDoor : Action {
         {
             open = !open;
            
-            StopCoroutine(EnableDoor());
-            StartCoroutine(EnableDoor());
+            StopCoroutine("EnableDoor");
+            StartCoroutine("EnableDoor");
             anim.SetBool("Open", open);
             doorAudio.Play();
             if(ActionTriggerOpen != null)

@@ -11,6 +11,7 @@ public class Player_MoveTypes : MonoBehaviour
     [SerializeField] [Tooltip("This will defult to world graivty if not set")] float gravityMut;
     [SerializeField] [Tooltip("Player will use this to offset user input by the cameras foward Axis")]Transform cameraRef;
     Vector3 movement;
+    bool jumpPressed;
     float verticalSpeed = 0;
     Quaternion storedRot;
 
@@ -48,13 +49,15 @@ public class Player_MoveTypes : MonoBehaviour
     }
 
     /// <summary>
-    /// Input is read every frame. The rigidbody modes consume the latest value in FixedUpdate.
+    /// Input is read every frame. The rigidbody modes consume the latest value in FixedUpdate, and a
+    /// jump press is kept for them until the next physics step.
     /// </summary>
     void Update()
     {
         Vector3 CurretInput = new Vector3(Input.GetAxis("Horizontal"),0, Input.GetAxis("Vertical"));
         AlignToCamera(ref CurretInput);
         movement = CurretInput;
+        jumpPressed |= Input.GetButtonDown("Jump");
         if (type == playerMovementType.ChararcterController)
         {
             CharController(movement);
@@ -75,6 +78,7 @@ public class Player_MoveTypes : MonoBehaviour
                 AddForce(movement);
                 break;
         }
+        jumpPressed = false;
     }
 
     void AlignToCamera(ref Vector3 InputsDir)
@@ -98,7 +102,7 @@ public class Player_MoveTypes : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, 1.1f))
         {
             verticalSpeed = 0;
-            if (Input.GetButtonDown("Jump"))
+            if (jumpPressed)
             {
                 verticalSpeed = jumpForce;
             }
@@ -152,7 +156,7 @@ public class Player_MoveTypes : MonoBehaviour
         if (Physics.Raycast(transform.position, -Vector3.up, 1.2f))
         {
             
-            if (Input.GetButtonDown("Jump"))
+            if (jumpPressed)
             {
                 // An impulse changes velocity by jumpForce divided by the rigidbody's mass.
                 rb.AddForce(Vector3.up * jumpForce, ForceMode.Impulse);

@@ -32,11 +32,11 @@ public class PowerManager : PlayerUpdates {
 	}
 
 	public override void PlayerUpdate() {
-		// Fires every frame while power stays below zero, not once, so listeners and the sound
-		// repeat until it recovers.
+		// Fires every frame while power stays below zero, not once, so listeners repeat until it
+		// recovers; the sound plays through and starts again once it ends.
 		if (power < 0) {
 			EventManager.TriggerEvent("PowerDrained");
-			audio.Play();
+			if (!audio.isPlaying) { audio.Play(); }
 		}
         
 

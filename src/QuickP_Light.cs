@@ -48,9 +48,8 @@ public class QuickP_Light : Action
                 flicker = Mathf.Lerp(flicker, flickerTarg, Time.deltaTime * 25f);
             }
             rend.material.SetColor("_EmissionColor", Color.Lerp(Color.black, litColour, flicker));
-            // Called every frame, so drain scales with frame rate: at 60 fps and -6, that is -360
-            // per second.
-            power.ChargePower(powerDrain);
+            // Scaled by the frame time, so -6 drains 6 a second, and marks the power as draining.
+            power.DrainPower(powerDrain);
             if (lightAttached != null)
             {
                 lightAttached.intensity = flicker * lightStart;

@@ -224,10 +224,12 @@ public class InteractableTests : GameTest
         QuickP_Light light = null;
         Scene(() => light = Level.QuickLight(new Vector3(0, 1, 1.3f), Level.Prompt("Linked", "Flash!")));
         Material mat = light.GetComponent<MeshRenderer>().material;
+        Find<PowerManager>().Set("power", 20f);
         Run(1, "VampOne");
         Assert.Equal(0f, mat.GetColor("_EmissionColor").g);
         Run(10, "VampOne");
-        Assert.True(Power < 99);
+        // 6 a second, with no passive recharge below its limit while the light drains.
+        Assert.Equal(18.88f, Power, 2);
         Assert.True(Field<Light>(light, "lightAttached").intensity < 1);
         Assert.Equal("Flash!", Shown);
         Run(1);
