@@ -232,7 +232,6 @@ public class PatrollerAI : MonoBehaviour
                 }
                 else
                 {
-                    playerNear = true;
                     playerNear = false;
                 }
             }
@@ -248,8 +247,6 @@ public class PatrollerAI : MonoBehaviour
         }
         playerSighted = false;
         playerNear = false;
-        playerSighted = false;
-        playerNear = false;
 
     }
     void ListenForTarget()
@@ -261,7 +258,7 @@ public class PatrollerAI : MonoBehaviour
 
             modeCountdown = 1;
             agent.speed = moveSpeed;
-            mode = AIModes.NewPrompt; ;
+            mode = AIModes.NewPrompt;
 
         }
     }
@@ -270,7 +267,6 @@ public class PatrollerAI : MonoBehaviour
     /// </summary>
     public void HearNoise(Vector3 NoiseOrigin)
     {
-        Vector3 soundVariance = NoiseOrigin;
         searchPos = NoiseOrigin;
     }
     /// <summary>

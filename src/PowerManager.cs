@@ -41,8 +41,6 @@ public class PowerManager : PlayerUpdates {
         
 
 
-        power = Mathf.Clamp(power, -5, 100);
-
 		//Power is just used as a percentage
 		power = Mathf.Clamp(power, -5, 100);
 		powerDisplay.value = power;
@@ -56,9 +54,9 @@ public class PowerManager : PlayerUpdates {
 		draining = true;
 	}
 
-	public void ChargePower(float DrainValue) {
+	public void ChargePower(float ChargeValue) {
 		//This is just a way to power up rather than throughout, Could be used for animations
-		power += Time.deltaTime * DrainValue;
+		power += Time.deltaTime * ChargeValue;
 		//Mark we are using
 		charging = 1;
 	}

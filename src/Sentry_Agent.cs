@@ -311,7 +311,6 @@ public class Sentry_Agent : MonoBehaviour
             panic.AddPaincOneShot(panicA_faint);
             mode = AIModes.Faint;
             aiPrompt.text = string.Empty;
-            StopCoroutine("FrightReaction");
 
             anim.SetTrigger("Faint");
             faintSignal.gameObject.SetActive(true);
