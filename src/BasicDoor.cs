@@ -104,12 +104,12 @@ public class BasicDoor : Action {
     {
         Debug.Log("Checking Door Lock");
         // A result of -1 is treated as having no key.
-        int processID =  humanAvatar.findObjectID("Key");
-        if (processID != -1)
+        int keyID =  humanAvatar.findObjectID("Key");
+        if (keyID != -1)
         {
             locked = false;
             // The key is removed only when the unlock succeeds.
-            humanAvatar.DestroyObj(processID);
+            humanAvatar.DestroyObj(keyID);
             return true;
         }
         return false;

@@ -169,14 +169,14 @@ public class NewCameraBird : MonoBehaviour {
 	/// Only a stored value of 1 turns inversion on; a missing key reads as 0, which means off.
 	/// </summary>
 	void UpdateInverts(){
-		int invertXString = PlayerPrefs.GetInt ("InvertX");
-		if (invertXString == 1) {
+		int invertXPref = PlayerPrefs.GetInt ("InvertX");
+		if (invertXPref == 1) {
 			invertX = true;
 		} else {
 			invertX = false;
 		}
-		int invertYString = PlayerPrefs.GetInt ("InvertY");
-		if (invertYString == 1) {
+		int invertYPref = PlayerPrefs.GetInt ("InvertY");
+		if (invertYPref == 1) {
 			invertY = true;
 		} else {
 			invertY = false;
