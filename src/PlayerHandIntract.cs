@@ -24,8 +24,7 @@ public class PlayerHandIntract : MonoBehaviour
     /// </summary>
     void OnDrawGizmosSelected()
     {
-        Matrix4x4 temp = Matrix4x4.TRS(this.transform.position, this.transform.rotation, this.transform.localScale);
-        Gizmos.matrix = temp;
+        Gizmos.matrix = Matrix4x4.TRS(this.transform.position, this.transform.rotation, this.transform.localScale);
         Gizmos.DrawWireCube(selectCenter, selectRange);
     }
 }

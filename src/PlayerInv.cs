@@ -65,7 +65,7 @@ public class PlayerInv : MonoBehaviour
         howToDrop.IntractStart();
 
         TargetPick.parent = hands[HandID];
-        TargetPick.transform.localPosition = Vector3.zero;
+        TargetPick.localPosition = Vector3.zero;
         TargetPick.localRotation = Quaternion.identity;
     }
 

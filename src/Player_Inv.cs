@@ -54,7 +54,7 @@ public class Player_Inv : PlayerUpdates
     {
         TargetPick.parent = hands[HandID];
         // A zeroed local pose snaps the item onto the hand's origin.
-        TargetPick.transform.localPosition = Vector3.zero;
+        TargetPick.localPosition = Vector3.zero;
         TargetPick.localRotation = Quaternion.identity;
     }
 
