@@ -12,7 +12,7 @@ public class InteractableTests : GameTest
         Run(1);
     }
 
-    [Fact] // job 6
+    [Fact]
     public void RelaysRaiseTheirEventRunEveryTargetAndSetUsableOnAll()
     {
         Door door = null;
@@ -36,7 +36,7 @@ public class InteractableTests : GameTest
         Assert.Null(Highlighted);
     }
 
-    [Fact] // job 9
+    [Fact]
     public void TheLockedDoorUsesUpAHeldKeyAndOpens()
     {
         Pickupable key = null;
@@ -66,7 +66,7 @@ public class InteractableTests : GameTest
         Assert.False(anim.GetBool("Open"));
     }
 
-    [Fact] // job 9
+    [Fact]
     public void WithoutAKeyTheLockedDoorOnlyRattles()
     {
         BasicDoor door = null;
@@ -79,7 +79,7 @@ public class InteractableTests : GameTest
         Assert.True(Field<bool>(door, "locked"));
     }
 
-    [Fact] // job 10
+    [Fact]
     public void TheEventDoorIgnoresUseUntilItsEventThenSwings()
     {
         Door door = null;
@@ -94,7 +94,7 @@ public class InteractableTests : GameTest
         Assert.True(Near(Vector3.forward, leaf.forward));
     }
 
-    [Fact] // job 11
+    [Fact]
     public void TheGrateOpensOnce()
     {
         Grate grate = null;
@@ -108,7 +108,7 @@ public class InteractableTests : GameTest
         Assert.False(grate.CheckValid());
     }
 
-    [Fact] // job 12
+    [Fact]
     public void HoldingPushMovesTheCrateWithTheWalkWhileThePlayerKeepsFacing()
     {
         Pushable crate = null;
@@ -129,7 +129,7 @@ public class InteractableTests : GameTest
         Assert.Equal(x, crate.transform.position.x);
     }
 
-    [Fact] // job 13
+    [Fact]
     public void DraggingABodyEmptiesTheHandsAndPullsItWithTheMove()
     {
         Dragable body = null;
@@ -151,7 +151,7 @@ public class InteractableTests : GameTest
         Assert.False(scrape.isPlaying);
     }
 
-    [Fact] // job 14
+    [Fact]
     public void GrabLatchesTheBodyAheadAndPushesItWithTheMove()
     {
         Pushable crate = null;
@@ -165,7 +165,7 @@ public class InteractableTests : GameTest
         Assert.Null(joint.connectedBody);
     }
 
-    [Fact] // job 15
+    [Fact]
     public void PowerRechargesBelowItsLimitDrainsChargesAndReportsRunningDry()
     {
         Func<int> drained = Count("PowerDrained");
@@ -191,7 +191,7 @@ public class InteractableTests : GameTest
         Assert.Equal(-5f, Level.PowerSlider.value);
     }
 
-    [Fact] // job 16
+    [Fact]
     public void TheChargeSpotChargesWhileHeldWithinRange()
     {
         ChargeSpot spot = null;
@@ -218,7 +218,7 @@ public class InteractableTests : GameTest
         Assert.True(next.CheckValid());
     }
 
-    [Fact] // job 17
+    [Fact]
     public void TheQuickLightDrainsPowerFlickersAndReemitsItsAction()
     {
         QuickP_Light light = null;
@@ -238,7 +238,7 @@ public class InteractableTests : GameTest
         Assert.False(light.IntractValid());
     }
 
-    [Fact] // job 18
+    [Fact]
     public void TheLightSwitchDarkensTheRoomThenFlickersBack()
     {
         Func<int> away = Count("AwayAudio");
@@ -262,7 +262,7 @@ public class InteractableTests : GameTest
         Assert.False(shadow.activeSelf);
     }
 
-    [Fact] // job 19
+    [Fact]
     public void TheJukeBoxDistortsForItsTimeAndPicksSnapshotsByMode()
     {
         QuickP_Light linked = null;
@@ -292,7 +292,7 @@ public class InteractableTests : GameTest
         Assert.Equal("Default", AudioMixerSnapshot.current.name);
     }
 
-    [Fact] // job 20
+    [Fact]
     public void TheWashingMachineRumblesForItsTime()
     {
         WashingMachine wash = null;
@@ -307,7 +307,7 @@ public class InteractableTests : GameTest
         Assert.False(audio.loop);
     }
 
-    [Fact] // job 21
+    [Fact]
     public void SpeakersBeatBounceablesAndPulseHarderInUse()
     {
         Speakers speakers = null;
@@ -337,7 +337,7 @@ public class InteractableTests : GameTest
         Assert.Equal(0f, chrome.intensity.value);
     }
 
-    [Fact] // job 23
+    [Fact]
     public void APromptShowsForItsTimeThenRaisesItsFollowUp()
     {
         Func<int> after = Count("After");
@@ -352,7 +352,7 @@ public class InteractableTests : GameTest
         Assert.Equal(1, after());
     }
 
-    [Fact] // job 23
+    [Fact]
     public void ANewPromptReplacesTheRunningOne()
     {
         Func<int> after = Count("After");
@@ -368,7 +368,7 @@ public class InteractableTests : GameTest
         Assert.Equal(0, after());
     }
 
-    [Fact] // jobs 23 and 24: a follow-up that starts the next prompt keeps that prompt's own follow-up
+    [Fact] // a follow-up that starts the next prompt keeps that prompt's own follow-up
     public void AFollowUpCanStartTheNextPromptOfAChain()
     {
         Func<int> done = Count("Done");
@@ -380,7 +380,7 @@ public class InteractableTests : GameTest
         Assert.Equal(1, done());
     }
 
-    [Fact] // job 24
+    [Fact]
     public void AOneShotPromptShowsOnce()
     {
         Scene(() => Level.Switch("Sign", new Vector3(0, 0.5f, 1.2f), "").Set("targetObject", Level.Prompt("Sign Text", "Read me", time: 0.5f).Set("oneShot", true)));
@@ -393,7 +393,7 @@ public class InteractableTests : GameTest
         Assert.Equal("", Shown);
     }
 
-    [Fact] // job 24
+    [Fact]
     public void PromptsAlsoComeFromTriggersTimersAndEventOpenedTriggers()
     {
         Scene(() =>
@@ -414,7 +414,7 @@ public class InteractableTests : GameTest
         Assert.Equal("Gate opened", Shown);
     }
 
-    [Fact] // job 25
+    [Fact]
     public void TheWindowMovesThePlayerAndSnapsTheCamera()
     {
         Func<int> moved = Count("PlayerTeleportedArea");

@@ -21,7 +21,7 @@ public class PeopleTests : GameTest
         Assert.True(done());
     }
 
-    [Fact] // job 22
+    [Fact]
     public void ANoisePointDrawsHumansInRangeAndKeepsOnlyTheInterested()
     {
         Sentry_Agent near = null, far = null, deaf = null;
@@ -46,7 +46,7 @@ public class PeopleTests : GameTest
         Assert.Empty(Field<List<Sentry_Agent>>(noise, "AIInRange"));
     }
 
-    [Fact] // job 26
+    [Fact]
     public void TeleportMovesOntoTheSelectedHumanWhoFaints()
     {
         Sentry_Agent alice = null;
@@ -59,7 +59,7 @@ public class PeopleTests : GameTest
         Assert.False(Field<Sentry_DoppleRef>(alice, "dopRef").valid);
     }
 
-    [Fact] // job 26
+    [Fact]
     public void TeleportRefusesWithoutPowerAValidHumanOrAnyone()
     {
         Sentry_Agent alice = null;
@@ -80,7 +80,7 @@ public class PeopleTests : GameTest
         Assert.False(alice.fainted);
     }
 
-    [Fact] // job 27
+    [Fact]
     public void DopplingWearsTheHumansSkinUntilPressedAgain()
     {
         Sentry_Agent alice = null;
@@ -101,7 +101,7 @@ public class PeopleTests : GameTest
         Assert.False(Player.GetComponent<PlayerVisable>().doppled);
     }
 
-    [Fact] // job 27
+    [Fact]
     public void TheDisguiseEndsOnRunningDryChargingOrTeleportingAndNeedsSomeoneNear()
     {
         Scene(() => Level.Human("Alice", new Vector3(0, 0, 3), Exit()));
@@ -126,7 +126,7 @@ public class PeopleTests : GameTest
         Assert.False(seen.doppled);
     }
 
-    [Fact] // job 28
+    [Fact]
     public void TheHumanMostInLineWithTheFacingIsSelected()
     {
         Sentry_Agent ahead = null, aside = null;
@@ -150,7 +150,7 @@ public class PeopleTests : GameTest
         Assert.False(marker.isPlaying);
     }
 
-    [Fact] // jobs 28 and 30 on raised ground: the selection's angle and the bystanders' turns stay flat
+    [Fact] // on raised ground, the selection's angle and the bystanders' turns stay flat
     public void OnRaisedGroundSelectionAndTurningIgnoreTheHeight()
     {
         Sentry_Agent near = null;
@@ -166,7 +166,7 @@ public class PeopleTests : GameTest
         Assert.Equal(0f, near.transform.forward.y, 2);
     }
 
-    [Fact] // job 29
+    [Fact]
     public void ThePlayerIsLitInsideALightAreaAndShadedOutside()
     {
         Scene(() => Level.LitArea(new Vector3(0, 1, 6), new Vector3(4, 4, 4)));
@@ -183,7 +183,7 @@ public class PeopleTests : GameTest
         Assert.Equal(1f, skin.GetColor("_EmissionColor").r);
     }
 
-    [Fact] // job 30
+    [Fact]
     public void ABystanderWalksToItsIdlePointWaitsAndMovesOn()
     {
         Sentry_Agent alice = null;
@@ -198,7 +198,7 @@ public class PeopleTests : GameTest
         Assert.Equal(new Vector3(1, 0, 10), alice.transform.position);
     }
 
-    [Fact] // job 31
+    [Fact]
     public void ALitPlayerInViewFrightensABystander()
     {
         Sentry_Agent alice = null;
@@ -220,7 +220,7 @@ public class PeopleTests : GameTest
         Assert.Equal("Idle", Mode(alice));
     }
 
-    [Fact] // job 31
+    [Fact]
     public void SightNeedsLightAndLosingItCalmsTheBystander()
     {
         Sentry_Agent alice = null;
@@ -245,7 +245,7 @@ public class PeopleTests : GameTest
         Assert.False(Field<Sentry_Sight>(alice, "sentrySences").playerInSight);
     }
 
-    [Fact] // job 31
+    [Fact]
     public void SightNeedsTheViewConeAndAClearLine()
     {
         Sentry_Agent alice = null;
@@ -267,7 +267,7 @@ public class PeopleTests : GameTest
         Assert.True(Field<Sentry_Sight>(alice, "sentrySences").playerInArea);
     }
 
-    [Fact] // job 31
+    [Fact]
     public void OnlyTheHumanWhoseFormIsWornSeesTheDisguise()
     {
         Sentry_Agent alice = null, bob = null;
@@ -286,7 +286,7 @@ public class PeopleTests : GameTest
         Assert.Equal("Idle", Mode(bob));
     }
 
-    [Fact] // job 32
+    [Fact]
     public void ABystanderWalksToAPointOfInterestObservesThenGoesBack()
     {
         Sentry_Agent alice = null;
@@ -305,7 +305,7 @@ public class PeopleTests : GameTest
         Assert.Equal("Idle", Mode(alice));
     }
 
-    [Fact] // job 33
+    [Fact]
     public void AFaintedHumanIsFoundReportedAndVanishes()
     {
         Sentry_Agent alice = null, bob = null;
@@ -336,7 +336,7 @@ public class PeopleTests : GameTest
         Assert.Equal("Idle", Mode(bob));
     }
 
-    [Fact] // jobs 26 and 33: a human who faints during the call stays down
+    [Fact] // a human who faints during the call stays down
     public void AHumanWhoFaintsDuringTheCallStaysDown()
     {
         Sentry_Agent bob = null;
@@ -356,7 +356,7 @@ public class PeopleTests : GameTest
         Assert.Equal("", Says(bob));
     }
 
-    [Fact] // job 34
+    [Fact]
     public void FinalPanicSendsEveryoneFleeingAndEndsThePanicMeter()
     {
         Func<int> failed = Count("GameFailed_End");
@@ -377,7 +377,7 @@ public class PeopleTests : GameTest
         Assert.Equal(0, failed());
     }
 
-    [Fact] // job 35
+    [Fact]
     public void TheGuardGoesToANoiseSearchesAndReturnsToItsPost()
     {
         PatrollerAI guard = null;
@@ -404,7 +404,7 @@ public class PeopleTests : GameTest
         RunUntil(() => Mode(guard) == "Idle");
     }
 
-    [Fact] // job 35
+    [Fact]
     public void TheGuardFacesAPlayerInViewThenSearchesTheLastSeenSpot()
     {
         PatrollerAI guard = null;
@@ -429,7 +429,7 @@ public class PeopleTests : GameTest
         Assert.True(Vector3.Distance(lastSeen, guard.GetComponent<NavMeshAgent>().destination) < 0.2f);
     }
 
-    [Fact] // job 36
+    [Fact]
     public void PanicAddsOneShotsWithALeewayPerSecondAmountsAndFailsOnce()
     {
         Func<int> failed = Count("GameFailed_End");

@@ -7,7 +7,7 @@ using Object = UnityEngine.Object;
 
 public class PlayerTests : GameTest
 {
-    [Fact] // job 1
+    [Fact]
     public void NamedEventsReachTheirListenersUntilTheyStopListening()
     {
         Door door = null;
@@ -23,7 +23,7 @@ public class PlayerTests : GameTest
         Assert.True(Field<bool>(door, "doorLock"));
     }
 
-    [Fact] // job 1: PromptManager clears its follow-up, and an empty name must fire nothing
+    [Fact] // PromptManager clears its follow-up, and an empty name must fire nothing
     public void AnEmptyEventNameFiresNothing()
     {
         Scene(() => Level.Prompt("Listens To Nothing", "never shown"));
@@ -32,7 +32,7 @@ public class PlayerTests : GameTest
         Assert.Equal("plain", Level.PromptText.text);
     }
 
-    [Fact] // job 2
+    [Fact]
     public void PlayerScriptsTickEachFrameExceptInCutscenes()
     {
         Scene();
@@ -47,7 +47,7 @@ public class PlayerTests : GameTest
         Assert.True(Player.transform.position.z > z + 0.5f);
     }
 
-    [Fact] // job 3
+    [Fact]
     public void WalkFollowsTheCameraTurnsToTheMoveAndJumpsFromTheGround()
     {
         Scene();
@@ -72,7 +72,7 @@ public class PlayerTests : GameTest
         Assert.True(Vector3.Angle(facing, Player.transform.position - from) < 1);
     }
 
-    [Fact] // job 3: a jump pressed in the air does nothing
+    [Fact] // a jump pressed in the air does nothing
     public void JumpWorksOnlyWhenGrounded()
     {
         Scene();
@@ -86,7 +86,7 @@ public class PlayerTests : GameTest
         Assert.Equal(0f, Player.transform.position.y, 2);
     }
 
-    [Theory] // job 4
+    [Theory]
     [InlineData(0)]
     [InlineData(1)]
     [InlineData(2)]
@@ -118,7 +118,7 @@ public class PlayerTests : GameTest
         Assert.True(body.transform.position.y > restY + 0.2f, $"jumped to {body.transform.position}");
     }
 
-    [Fact] // job 5
+    [Fact]
     public void TheHandUsesTheInteractableMostInLineWithTheFacing()
     {
         ChargeSpot spot = null;
@@ -145,7 +145,7 @@ public class PlayerTests : GameTest
         Assert.False(anim.GetBool("Charging"));
     }
 
-    [Fact] // jobs 5 and 12: a scene's candidate list without a target, and a visual without a mesh
+    [Fact] // a scene's candidate list without a target, and a visual without a mesh
     public void TheHandsRescanAListWithoutATargetAndHighlightAVisualWithoutAMesh()
     {
         Transform marker = null;
@@ -164,7 +164,7 @@ public class PlayerTests : GameTest
         Assert.Equal("Crate", Object.FindObjectsOfType<SelectedObjedDisplay>()[1].GetComponent<MeshFilter>().mesh?.name);
     }
 
-    [Fact] // jobs 5 and 6: holding the button on an event-only receiver
+    [Fact] // holding the button on an event-only receiver
     public void HoldingOnAReceiverWithoutTargetKeepsItValid()
     {
         Func<int> raised = Count("Ping");
@@ -178,7 +178,7 @@ public class PlayerTests : GameTest
         Assert.False(bell.CheckValid());
     }
 
-    [Fact] // jobs 2 and 5: a use that starts a cutscene ends when play resumes
+    [Fact] // a use that starts a cutscene ends when play resumes
     public void AUseThatStartsACutsceneEndsWhenPlayResumes()
     {
         Pickupable key = null;
@@ -196,7 +196,7 @@ public class PlayerTests : GameTest
         Assert.Equal("Hand L", key.transform.parent?.name);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void PickedUpItemsGoToTheFirstFreeHandAndDropByAxis()
     {
         Pickupable a = null, b = null;
@@ -219,7 +219,7 @@ public class PlayerTests : GameTest
         Assert.False(a.GetComponent<Rigidbody>().isKinematic);
     }
 
-    [Fact] // job 7
+    [Fact]
     public void FullHandsRefuseAnotherItem()
     {
         Pickupable third = null;
@@ -236,7 +236,7 @@ public class PlayerTests : GameTest
         Assert.True(third.GetComponent<Collider>().enabled);
     }
 
-    [Fact] // job 8
+    [Fact]
     public void TheStandaloneInventoryStoresDropsFindsTakesAndDestroys()
     {
         Pickupable[] keys = new Pickupable[2];

@@ -4,7 +4,7 @@ using Xunit;
 
 public class ViewTests : GameTest
 {
-    [Fact] // job 37
+    [Fact]
     public void TheCameraFollowsTurnsPitchesAndZoomsWithinItsClamps()
     {
         Scene();
@@ -27,7 +27,7 @@ public class ViewTests : GameTest
         Assert.Equal(12f, Vector3.Distance(Camera.main.transform.position, rig.transform.position), 3);
     }
 
-    [Fact] // job 37
+    [Fact]
     public void TheCameraHidesInCutscenesReadsInvertAndSnaps()
     {
         Scene();
@@ -49,7 +49,7 @@ public class ViewTests : GameTest
         Assert.True(Field<float>(rig, "forAngle") < 180);
     }
 
-    [Fact] // job 38
+    [Fact]
     public void TheInfoCircleShowsWhileShowInfoIsHeld()
     {
         Scene();
@@ -71,7 +71,7 @@ public class ViewTests : GameTest
         Assert.False(projector.enabled);
     }
 
-    [Fact] // job 39
+    [Fact]
     public void TheMenuShowsTheSelectedLevelAndLoadsItOnSubmit()
     {
         Host.Scenes.Add(Level.Menu);
@@ -91,7 +91,7 @@ public class ViewTests : GameTest
         Assert.Null(Find<LevelSelectMenu>());
     }
 
-    [Fact] // job 40
+    [Fact]
     public void TheCompassTurnsAlongTheStickAndStretches()
     {
         GameObject compass = null;
@@ -109,7 +109,7 @@ public class ViewTests : GameTest
         Assert.Equal(0.51f, compass.transform.localScale.z, 3);
     }
 
-    [Fact] // job 41
+    [Fact]
     public void SmallVisualsScrollHoverFaceAndFollow()
     {
         GameObject tex = null, hover = null, look = null, watcher = null, copy = null, target = null;
@@ -151,7 +151,7 @@ public class ViewTests : GameTest
         Assert.Equal(0f, side.dirNum);
     }
 
-    [Fact] // job 42
+    [Fact]
     public void AnimationEventsPlayTheStepAndIndexedSounds()
     {
         Scene();
