@@ -175,10 +175,9 @@ public static class Level
     public static BasicDoor LockedDoor(Vector3 at, Action chained)
     {
         GameObject door = Block("Locked Door", at, new Vector3(2, 2, 0.2f));
-        BasicDoor action = Relay<BasicDoor>(door).Set("anim", door.AddComponent<Animator>()).Set("locked", true)
+        return Relay<BasicDoor>(door).Set("anim", door.AddComponent<Animator>()).Set("locked", true)
             .Set("doorCol", door.GetComponent<Collider>()).Set("ActionTriggerOpen", chained).Set("doorAudio", Sound(door)).Set("doorLock", Sound(door))
             .Set("doorLocked", new AudioClip { name = "Locked" }).Set("doorUnlocked", new AudioClip { name = "Unlocked" });
-        return action;
     }
 
     public static Door EventDoor(Vector3 at, string unlockEvent)

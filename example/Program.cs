@@ -20,7 +20,7 @@ public static class Program
         while ((line = Console.ReadLine()) != null)
         {
             string[] tokens = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            int count = 1;
+            int count;
             if (tokens.Length > 0 && int.TryParse(tokens[0], out count)) tokens = tokens.Skip(1).ToArray();
             else count = 1;
             Host.SetInput(tokens);

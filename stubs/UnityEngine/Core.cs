@@ -137,8 +137,6 @@ namespace UnityEngine
         // As in Unity, stopping by name stops only coroutines that were started by that name.
         public void StopCoroutine(string methodName) => Stop(c => c.methodName == methodName);
 
-        public void StopCoroutine(IEnumerator routine) => Stop(c => c.routine == routine);
-
         public void StopAllCoroutines() => Stop(c => true);
 
         Coroutine Run(IEnumerator routine, string methodName)

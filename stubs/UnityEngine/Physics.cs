@@ -14,7 +14,7 @@ namespace UnityEngine
         public static implicit operator LayerMask(int value) => new LayerMask { value = value };
     }
 
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, Impulse }
 
     public struct RaycastHit
     {
@@ -124,14 +124,7 @@ namespace UnityEngine
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
             if (isKinematic) return;
-            float dt = Time.deltaTime;
-            velocity += mode switch
-            {
-                ForceMode.Force => force * dt / mass,
-                ForceMode.Acceleration => force * dt,
-                ForceMode.Impulse => force / mass,
-                _ => force
-            };
+            velocity += mode == ForceMode.Impulse ? force / mass : force * Time.deltaTime / mass;
         }
 
         public void AddForceAtPosition(Vector3 force, Vector3 position) => AddForce(force);
